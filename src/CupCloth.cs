@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CupCloth : MonoBehaviour
+{
+    private static CupCloth _instance;
+    public Image img;
+
+    public static CupCloth Instance
+    {
+        get { return _instance; }
+    }
+
+    void Awake()
+    {
+        // The first instance keeps Instance. Later ones still cache their own image.
+        if (_instance == null)
+        {
+            _instance = this;
+        }
+        img = GetComponent<Image>();
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        // Hidden until a cloth drag shows it as a drop target.
+        img.enabled = false;
+    }
+}
