@@ -33,6 +33,7 @@ public class Music : MonoBehaviour
 		else
 		{
 			DontDestroyOnLoad (gameObject);
+			muted = PlayerPrefs.GetString ("MusicMuted") == "True";
 			audio.Play ();
 		}
 	}

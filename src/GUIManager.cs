@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class GUIManager : MonoBehaviour
+{
+	public static GUIManager Instance { get; private set; }
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public void HidePopUp(GameObject popup)
+	{
+		popup.SetActive(false);
+	}
+}
