@@ -128,6 +128,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
                     IronBoard.Instance.busyBoard = true;
                     IronBoard.Instance.clothOnBoard = this;
                     completeIron = true;
+                    firstIron = true;
                     // After placing, target becomes the cupboard and startPos becomes the board
                     // spot, so a missed cupboard drop returns to the board.
                     target = CupCloth.Instance.transform;
