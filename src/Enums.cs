@@ -1,0 +1,4 @@
+public class Enums
+{
+	public enum WearTypes { White, Colored }
+}
