@@ -94,6 +94,8 @@ public class KitchenManager : MonoBehaviour
 		// A nonzero delay goes to the separate delayed source, so it does not cut off "Letsbake"
 		// on the main voice source.
 		PlayVoice ("ChooseCake", 2.7f);
+		SetCookMusicButton ();
+		SetDecorMusicButton ();
 
 	}
 
@@ -168,6 +170,8 @@ public class KitchenManager : MonoBehaviour
         
 		// Stored as "True" or "False" from bool.ToString.
 		PlayerPrefs.SetString ("MusicMuted", Music.Instance.muted.ToString ());
+		SetCookMusicButton ();
+		SetDecorMusicButton ();
 	}
 
 	public void GoToLevel (string level)

@@ -1,0 +1,10 @@
+public enum KitchenDragDropType
+{
+	Decoration,
+	Ingredient,
+	IngredientPanel,
+	Bowl,
+	Mixer,
+	Oven,
+	DecorPanel
+}

@@ -1,0 +1,10 @@
+public enum KitchenIngredientType
+{
+	Flour,
+	Eggs,
+	Sugar,
+	Butter,
+	Apple,
+	Cheese,
+	Chocolate
+}
