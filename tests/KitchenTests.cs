@@ -72,6 +72,8 @@ public class KitchenTests
         Assert.Equal("Mute", Game.Get<Image>("CookMusic").sprite.name);
         Assert.Equal("Mute", Game.Get<Image>("DecorMusic").sprite.name);
         Assert.Equal("True", PlayerPrefs.GetString("MusicMuted"));
+        Game.Start("Kitchen", keepPrefs: true);
+        Assert.Equal("Mute", Game.Get<Image>("CookMusic").sprite.name);
         Game.Run("click CookMusic");
         Assert.False(Music.Instance.muted);
         Assert.Equal("Music", Game.Get<Image>("CookMusic").sprite.name);
