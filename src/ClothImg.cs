@@ -130,7 +130,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
                     completeIron = true;
                     firstIron = true;
                     // After placing, target becomes the cupboard and startPos becomes the board
-                    // spot, so a missed cupboard drop returns to the board.
+                    // spot; firstIron makes a missed cupboard drop return to the board.
                     target = CupCloth.Instance.transform;
                     startPos = transform.position;
                 }

@@ -28,7 +28,7 @@ public static class NativeGCMAgent
 	{
 		if (instanceFound && kept)
 		{
-			UnityEngine.Object.Destroy(listener);
+			UnityEngine.Object.DestroyObject(listener);
 			return;
 		}
 		instanceFound = true;

@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static void Destroy(GameObject o) { Engine.Destroy(o); }
-
         public static void DestroyObject(GameObject o) { Engine.Destroy(o); }
 
         public static void DontDestroyOnLoad(GameObject o) { o.kept = true; }
