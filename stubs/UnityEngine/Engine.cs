@@ -72,10 +72,10 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (value == activeSelf) return;
-            List<MonoBehaviour> enabled = Engine.Tree(this).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => m.onEnabled).ToList();
+            List<MonoBehaviour> enabled = value ? null : Engine.Tree(this).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(m => m.onEnabled).ToList();
             activeSelf = value;
             if (!value) enabled.ForEach(Engine.Disable);
-            else if (!Engine.building && activeInHierarchy) Engine.WakeTree(this);
+            else if (!Engine.building) Engine.WakeAll(Engine.Tree(this));
         }
 
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -234,8 +234,7 @@ namespace UnityEngine
             finally { building = false; }
             LoadedScene = name;
             Print("scene loaded: " + name);
-            foreach (GameObject o in objects.Skip(first).ToList())
-                if (o && o.activeInHierarchy) o.components.OfType<MonoBehaviour>().ToList().ForEach(Wake);
+            WakeAll(objects.Skip(first));
         }
 
         public static void Frame()
@@ -328,10 +327,10 @@ namespace UnityEngine
             if (m && m.enabled && !m.onEnabled && m.gameObject.activeInHierarchy) { m.onEnabled = true; Send(m, "OnEnable"); }
         }
 
-        internal static void WakeTree(GameObject root)
+        internal static void WakeAll(IEnumerable<GameObject> created)
         {
-            foreach (GameObject o in Tree(root).ToList())
-                if (o.activeInHierarchy) o.components.OfType<MonoBehaviour>().ToList().ForEach(Wake);
+            foreach (GameObject o in created.ToList())
+                if (o && o.activeInHierarchy) o.components.OfType<MonoBehaviour>().ToList().ForEach(Wake);
         }
 
         internal static void Disable(MonoBehaviour m)
