@@ -178,6 +178,7 @@ public class Washer : MonoBehaviour
 		Play (11);
 
 		prepared = wear;
+		failure = false;
 		White.Activate ();
 		Colored.Activate ();
 		switch (wear.Type)
@@ -227,12 +228,13 @@ public class Washer : MonoBehaviour
 		White.Deactivate ();
 		Colored.Deactivate ();
 		bottle.Return ();
+		bottle.OnReady += OnBottleReady;
 		pwrButton = true;
 	}
 
 	void OnBottleReady (Bottle bottle)
 	{
-		// Unsubscribing before pouring means each bottle pours at most once for this subscription.
+		// Unsubscribing before pouring keeps a bottle from pouring again until OnBottleDone.
 		bottle.OnReady -= OnBottleReady;
 		bottle.Pour ();
 		// A wrong detergent still pours. The failure only takes effect when the wash timer ends.

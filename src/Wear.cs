@@ -119,6 +119,7 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 	{
 		transform.SetAsLastSibling ();
 		pos.z = transform.position.z;
+		StopAllCoroutines ();
 		StartCoroutine(_MoveTo(pos, GameManager.Instance.WearMovementSpeed));
 	}
 	

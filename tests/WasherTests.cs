@@ -15,7 +15,7 @@ public class WasherTests
         Game.Start("Laundry");
         Game.Run("drag DirtyWhitePile 2 2", "wait 1");
         Assert.Equal(new Vector3(-3, -3), Game.Position("DirtyWhitePile"));
-        Game.Run("drag DirtyWhitePile 0 0", "wait 1");
+        Game.Run("drag DirtyWhitePile 2 2", "drag DirtyWhitePile -1 -1", "wait 1");
         Assert.True(Game.Active("DirtyWhite"));
         Assert.False(Game.Active("DirtyWhitePile"));
         Assert.True(Game.Active("DoorClosed"));
@@ -58,13 +58,16 @@ public class WasherTests
     }
 
     [Fact]
-    public void WrongDetergentFailsTheWash()
+    public void WrongDetergentFailsOnlyThatWash()
     {
         Game.Start("Laundry");
         Wash("White", "Colored");
         Assert.True(Game.Printed("sound played: Sound13"));
         Assert.True(Game.Active("Failure"));
         Assert.Equal(new Vector3(4, -3), Game.Position("CleanWhitePile"));
+        Wash("Colored", "Colored");
+        Assert.True(Game.Active("DoorOpened"));
+        Assert.False(Game.Active("DirtyColored"));
     }
 
     [Fact]

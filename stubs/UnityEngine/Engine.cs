@@ -110,6 +110,8 @@ namespace UnityEngine
         internal bool awoken, started, onEnabled;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 
     public class Transform : Component
@@ -353,6 +355,11 @@ namespace UnityEngine
             o.components.ForEach(c => c.destroyed = true);
             objects.Remove(o);
             o.transform.Siblings.Remove(o.transform);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine c in coroutines.Where(c => c.owner == owner)) c.done = true;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
