@@ -25,6 +25,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
 
     public bool completeGame;
     private bool firstIron;
+    private Coroutine moving;
 
 
     void Start()
@@ -55,6 +56,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
 
     public void OnBeginDrag(PointerEventData eventData)
     {
+        if (moving != null) StopCoroutine(moving);
         // A cupboard image is shown only while this item can be dropped into it.
         if (sock && !completeIron)
         {
@@ -162,7 +164,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
         // Slides back unless the item is both hung and past the ironing stage.
         if (!complete || !completeIron)
         {
-            StartCoroutine(MoveTo(startPos));
+            moving = StartCoroutine(MoveTo(startPos));
             CupSocks.Instance.img.enabled = false;
         }
 
@@ -174,7 +176,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
                 {
                     firstIron = true;
                     CupCloth.Instance.img.enabled = false;
-                    StartCoroutine(MoveTo(IronBoard.Instance.transform.position));
+                    moving = StartCoroutine(MoveTo(IronBoard.Instance.transform.position));
                 }
             }
         }

@@ -33,6 +33,7 @@ public class ClothImgOLD : MonoBehaviour, IDragHandler, IEndDragHandler
     {
         if (!complete)
         {
+            StopAllCoroutines();
             Vector3 newpos = eventData.pressEventCamera.ScreenToWorldPoint(eventData.position);
             newpos.z = transform.position.z;
             transform.position = newpos;

@@ -21,6 +21,7 @@ public class ClothTakeOff : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
 
     public void OnBeginDrag(PointerEventData eventData)
     {
+        StopAllCoroutines();
         if (!complete)
         {
             // Reparenting first makes startPosBasket on the success path local to the basket.

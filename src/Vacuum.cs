@@ -16,6 +16,7 @@ public class Vacuum : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
 
     public void OnBeginDrag(PointerEventData eventData)
     {
+        StopAllCoroutines();
         GameClean.Instance.RemoveShkaf();
     }
 
@@ -48,6 +49,8 @@ public class Vacuum : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHa
     public void OnEndDrag(PointerEventData eventData)
     {
         GameClean.Instance.ShowShkaf();
+        for (int i = 0; i < vacDirt.Length; i++)
+            vacDirt[i].vac = false;
         // startPos comes from localPosition, and MoveTo also works in local space, so the two must
         // stay in the same space.
         StartCoroutine(MoveTo(startPos));

@@ -52,8 +52,11 @@ public class ClotheslineTests
         Vector3 basket = Game.Position("Shirt");
         Game.Run("drag Shirt 2 3", "wait 1");
         Assert.Equal(basket, Game.Position("Shirt"));
+        Game.Run("drag Shirt 2 3");
         Game.Run(HangAll);
-        Game.Run("wait 1", "drag Shirt 4 -2", "wait 1.1", "drag Shirt 0 0", "wait 1");
+        Game.Run("wait 1");
+        Assert.Equal(new Vector3(-4, 1.2f), Game.Position("Shirt"));
+        Game.Run("drag Shirt 4 -2", "wait 1.1", "drag Shirt 0 0", "wait 1");
         Assert.Equal(Board, Game.Position("Shirt"));
         Assert.False(CupCloth.Instance.img.enabled);
     }
@@ -83,7 +86,8 @@ public class ClotheslineTests
     public void HangingEveryPieceCompletesTheHangOnlyGame()
     {
         Game.Start("Hanging");
-        Game.Run(HangAll[0], HangAll[1]);
+        Game.Run("drag Shirt 2 3", HangAll[0], HangAll[1], "wait 1");
+        Assert.Equal(new Vector3(-4, 1.2f), Game.Position("Shirt"));
         Assert.False(Game.Active("Complete"));
         Game.Run(HangAll[2]);
         Assert.Equal("Spot3", Game.Parent("Sock"));
@@ -97,8 +101,9 @@ public class ClotheslineTests
         Game.Run("drag Shirt 0 0", "wait 1");
         Assert.Equal("Line1", Game.Parent("Shirt"));
         Assert.Equal(new Vector3(-4, 2), Game.Position("Shirt"));
-        Game.Run("drag Shirt 0 -3.5", "drag Dress 0 -3.5");
+        Game.Run("drag Shirt 0 0", "drag Shirt 0 -3.5", "drag Dress 0 -3.5", "wait 1");
         Assert.Equal("Basket", Game.Parent("Shirt"));
+        Assert.Equal(new Vector3(-1, -2.7f), Game.Position("Shirt"));
         Assert.False(Game.Active("Complete"));
         Game.Run("drag Sock 0 -3.5");
         Assert.True(Game.Active("Complete"));

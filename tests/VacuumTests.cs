@@ -34,4 +34,17 @@ public class VacuumTests
         Assert.True(Game.Get<VacuumDirt>("Dirt1").complete);
         Assert.False(Game.Active("Complete"));
     }
+
+    [Fact]
+    public void AReleasedVacuumStopsCleaningAndAGrabbedOneStopsGliding()
+    {
+        Game.Start("Vacuum");
+        Game.Run("drag Vacuum 2 1 2 1", "wait 1");
+        Assert.True(Game.Active("Dirt3"));
+        Game.Run("drag Vacuum -2 1", "wait 0.1");
+        Vector3 grabbed = Game.Position("Vacuum");
+        Game.Get<Vacuum>("Vacuum").OnBeginDrag(null);
+        Game.Run("wait 0.5");
+        Assert.Equal(grabbed, Game.Position("Vacuum"));
+    }
 }
