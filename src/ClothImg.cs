@@ -105,7 +105,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
                     completeGame = true;
                     completeIron = true;
                     img.enabled = false;
-                    GameClothesline.Instance.ChekGameComplete();
+                    GameClothesline.Instance.CheckGameComplete();
                     StartCoroutine(CloseSockCup(.1f));
                 }
                 else if (Vector3.Distance(newpos, IronBoard.Instance.transform.position) < GameClothesline.Instance.distance)
@@ -153,7 +153,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
                 IronBoard.Instance.busyBoard = false;
                 transform.position = target.position;
                 img.enabled = false;
-                GameClothesline.Instance.ChekGameComplete();
+                GameClothesline.Instance.CheckGameComplete();
                 StartCoroutine(CloseClothCup(.1f));
             }
         }
@@ -238,7 +238,7 @@ public class ClothImg : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDrag
         yield return new WaitForSeconds(0.5f);
         particleSystem.Stop();
 
-        GameClothesline.Instance.StartNextSpet();
+        GameClothesline.Instance.StartNextStep();
     }
 
     public void PlayParticle()

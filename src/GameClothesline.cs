@@ -49,7 +49,7 @@ public class GameClothesline : MonoBehaviour
     /// <summary>
     /// Starts the ironing step once, though every piece calls it when its sparkle has faded.
     /// </summary>
-    public void StartNextSpet()
+    public void StartNextStep()
     {
         if (nextStep)
             return;
@@ -63,7 +63,7 @@ public class GameClothesline : MonoBehaviour
         }
     }
 
-    public void ChekGameComplete()
+    public void CheckGameComplete()
     {
         foreach (ClothImg cloth in FindObjectsOfType<ClothImg>())
         {

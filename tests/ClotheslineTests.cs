@@ -77,7 +77,7 @@ public class ClotheslineTests
     {
         StartIroning();
         Game.Run("drag Shirt 4 -2");
-        GameClothesline.Instance.StartNextSpet();
+        GameClothesline.Instance.StartNextStep();
         Assert.Same(CupCloth.Instance.transform, Game.Get<ClothImg>("Shirt").target);
         Assert.True(Game.Get<ClothImg>("Shirt").completeIron);
     }
