@@ -15,7 +15,7 @@ public class ClothTakeOff : MonoBehaviour, IDragHandler, IBeginDragHandler, IEnd
     public Transform home;
     public bool complete;
 
-    void Onenable()
+    void OnEnable()
     {
     }
 
