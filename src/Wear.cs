@@ -8,7 +8,7 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 {
 	Vector2 _InitPos;
 	int _InitIndex;
-	bool _Interactibe;
+	bool _Interactable;
 
 	public Action OnTransfered;
 
@@ -33,14 +33,14 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 		// The origin is captured once here. ReturnToOrigin and MovementComplete both rely on it.
 		_InitPos = transform.position;
 		_InitIndex = Index;
-		_Interactibe = true;
+		_Interactable = true;
 		if(TargetObject)
 			TargetObject.gameObject.SetActive(false);
 	}
 
 	public void OnEndDrag (PointerEventData eventData)
 	{
-		if (!_Interactibe)	
+		if (!_Interactable)	
 			return;
 		if (TargetPile == null)	
 			return;
@@ -59,7 +59,7 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 
 	public void OnPointerDown (PointerEventData eventData)
 	{
-		if (!_Interactibe || GameManager.Instance.mWasher.buse)	return;
+		if (!_Interactable || GameManager.Instance.mWasher.buse)	return;
 		if (animation) animation.Play();
 		transform.SetAsLastSibling();
 		if (OnPickup != null) OnPickup (this);
@@ -67,14 +67,14 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 
 	public void OnPointerUp (PointerEventData eventData)
 	{
-		if (!_Interactibe || GameManager.Instance.mWasher.buse)	return;
+		if (!_Interactable || GameManager.Instance.mWasher.buse)	return;
 		Index = _InitIndex;
 		if (OnRelease != null) OnRelease (this);
 	}
 
 	public void OnDrag (PointerEventData eventData)
 	{
-		if (!_Interactibe || GameManager.Instance.mWasher.buse)	return;
+		if (!_Interactable || GameManager.Instance.mWasher.buse)	return;
 							 
 		Vector3 Pos = eventData.pressEventCamera.ScreenToWorldPoint(eventData.position);
 		transform.position = new Vector3(Pos.x, Pos.y, transform.position.z);
@@ -109,9 +109,9 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 
 	public void Done()
 	{
-		// Clearing _Interactibe stops a second transfer from starting.
-		if (!_Interactibe) return;
-		_Interactibe = false;
+		// Clearing _Interactable stops a second transfer from starting.
+		if (!_Interactable) return;
+		_Interactable = false;
 		TransferToTarget ();
 	}
 
@@ -125,12 +125,12 @@ public class Wear : MonoBehaviour, IDragHandler, IEndDragHandler, IPointerDownHa
 	
 	public void Activate()
 	{
-		_Interactibe = true;
+		_Interactable = true;
 	}
 
 	public void Deactivate()
 	{
-		_Interactibe = false;
+		_Interactable = false;
 	}
 
 	IEnumerator _MoveTo(Vector3 pos, float speed)
