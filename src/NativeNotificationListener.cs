@@ -1,12 +1,12 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
 /// <summary>
 /// This class is a test implementation to show how to listen for notifications from the
 /// NativeNotificationAgent. Note that the MonoBehaviour should not be connected to a GameObject
 /// for this to operate correctly. Install it manually in the scene.
 /// </summary>
-using UnityEngine;
-using System;
-using System.Collections.Generic;
-
 public class NativeNotificationListener : MonoBehaviour
 {
 	public bool debug = true;
