@@ -339,7 +339,7 @@ namespace UnityEngine
         {
             m.onEnabled = false;
             Send(m, "OnDisable");
-            coroutines.Where(c => c.owner == (object)m).ToList().ForEach(c => c.done = true);
+            StopCoroutines(m);
         }
 
         internal static void Destroy(GameObject o)
@@ -359,7 +359,7 @@ namespace UnityEngine
 
         internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine c in coroutines.Where(c => c.owner == owner)) c.done = true;
+            foreach (Coroutine c in coroutines.Where(c => c.owner == (object)owner)) c.done = true;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
